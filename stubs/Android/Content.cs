@@ -12,7 +12,7 @@ namespace Android.Content
     public enum FileCreationMode { Private = 0 }
 
     [Flags]
-    public enum ActivityFlags { GrantReadUriPermission = 0x1, GrantWriteUriPermission = 0x2, NewTask = 0x10000000, NewDocument = 0x80000 }
+    public enum ActivityFlags { GrantReadUriPermission = 0x1, GrantWriteUriPermission = 0x2, NewDocument = 0x80000 }
 
     public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
 
@@ -23,7 +23,6 @@ namespace Android.Content
 
     public interface IDialogInterface : Android.Runtime.IJavaObject
     {
-        void Dismiss();
     }
 
     public interface IDialogInterfaceOnClickListener : Android.Runtime.IJavaObject, Java.Interop.IJavaPeerable

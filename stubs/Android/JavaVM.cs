@@ -190,14 +190,13 @@ namespace AndroidStandIn
         }
 
         /// <summary>Decodes JNI argument slots by the signature: L… as the Java object its handle refers to.</summary>
-        internal static object?[] Decode(string signature, Func<int, (bool z, int i, long j, IntPtr l)> slot)
+        internal static object?[] Decode(string signature, Func<int, (bool z, int i, IntPtr l)> slot)
         {
             var (codes, _) = ParseSignature(signature);
             return codes.Select((c, n) => c switch
             {
                 'Z' => (object)slot(n).z,
                 'I' => slot(n).i,
-                'J' => slot(n).j,
                 'L' => Deref(slot(n).l),
                 _ => throw new NotSupportedException($"JNI type {c}"),
             }).ToArray();

@@ -40,13 +40,11 @@ namespace Android.Runtime
     {
         [FieldOffset(0)] readonly bool z;
         [FieldOffset(0)] readonly int i;
-        [FieldOffset(0)] readonly long j;
         [FieldOffset(0)] readonly IntPtr l;
         public JValue(bool value) : this() { z = value; }
         public JValue(int value) : this() { i = value; }
-        public JValue(long value) : this() { j = value; }
         public JValue(IntPtr value) : this() { l = value; }
-        internal (bool, int, long, IntPtr) Slot => (z, i, j, l);
+        internal (bool, int, IntPtr) Slot => (z, i, l);
     }
 
     public static class JNINativeWrapper
@@ -93,7 +91,7 @@ namespace Android.Runtime
             CallVoid(jobject, jmethod, n => args[n].Slot);
         }
 
-        static void CallVoid(IntPtr jobject, IntPtr jmethod, Func<int, (bool, int, long, IntPtr)> slot)
+        static void CallVoid(IntPtr jobject, IntPtr jmethod, Func<int, (bool, int, IntPtr)> slot)
         {
             var m = (JavaMethodId)JavaVM.Deref(jmethod)!;
             JavaVM.Call(JavaVM.Deref(jobject)!, m.Name, m.Signature, JavaVM.Decode(m.Signature, slot), true);
@@ -137,13 +135,11 @@ namespace Java.Interop
     {
         [FieldOffset(0)] readonly bool z;
         [FieldOffset(0)] readonly int i;
-        [FieldOffset(0)] readonly long j;
         [FieldOffset(0)] readonly IntPtr l;
         public JniArgumentValue(bool value) : this() { z = value; }
         public JniArgumentValue(int value) : this() { i = value; }
-        public JniArgumentValue(long value) : this() { j = value; }
         public JniArgumentValue(IntPtr value) : this() { l = value; }
-        internal (bool, int, long, IntPtr) Slot => (z, i, j, l);
+        internal (bool, int, IntPtr) Slot => (z, i, l);
     }
 
     public class JniType

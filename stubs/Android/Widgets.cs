@@ -27,8 +27,7 @@ namespace Android.Views
 {
     public class View
     {
-        public View(Context context) { Context = context; }
-        public Context Context { get; }
+        public View(Context context) { }
         /// <summary>What the view shows, for the device log.</summary>
         internal virtual string Describe() => GetType().Name;
     }
