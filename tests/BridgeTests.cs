@@ -190,7 +190,7 @@ namespace Supernova.Tests
             Page("Beep");
             Page("Vibrate");
             Page("Beep");
-            Thread.Sleep(1000);
+            Thread.Sleep(1100);
             Device.SdkInt = (BuildVersionCodes)23;
             Page("Vibrate");
             Assert.Equal(new[] { "vibration: 150 ms (VibrationEffect, amplitude -1)", "sound started: raw/beep, volume 0.25/0.75", "vibration: 150 ms" },

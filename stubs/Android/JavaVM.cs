@@ -238,11 +238,12 @@ namespace AndroidStandIn
             return Invoke(method, javaObject, args);
         }
 
-        static object? Invoke(MethodBase method, object? target, object?[] args, Delegate? handler = null)
+        /// <summary>Runs a method, constructor or handler, throwing what it throws.</summary>
+        internal static object? Invoke(MethodBase method, object? target, object?[] args, Delegate? handler = null)
         {
             try
             {
-                return handler != null ? handler.DynamicInvoke(args) : method.Invoke(target, args);
+                return handler != null ? handler.DynamicInvoke(args) : method is ConstructorInfo c && target == null ? c.Invoke(args) : method.Invoke(target, args);
             }
             catch (TargetInvocationException e) when (e.InnerException != null)
             {

@@ -244,8 +244,8 @@ namespace Java.Lang
             if (peer == null)
             {
                 var type = typeof(T).IsInterface ? JavaVM.InvokerOf(typeof(T)) : typeof(T);
-                peer = (Object)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-                    new object[] { handle, Android.Runtime.JniHandleOwnership.DoNotTransfer }, null)!;
+                var wrap = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, new[] { typeof(IntPtr), typeof(Android.Runtime.JniHandleOwnership) })!;
+                peer = (Object)JavaVM.Invoke(wrap, null, new object[] { handle, Android.Runtime.JniHandleOwnership.DoNotTransfer })!;
             }
             if (transfer != Android.Runtime.JniHandleOwnership.DoNotTransfer)
                 JavaVM.DeleteRef(handle);

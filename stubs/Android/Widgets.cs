@@ -7,7 +7,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Text.RegularExpressions;
 using Android.Content;
 using Android.Content.Res;
@@ -165,15 +164,7 @@ namespace Android.Webkit
             var m = target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length
                     && x.GetCustomAttribute<Java.Interop.ExportAttribute>() != null && x.GetCustomAttribute<JavascriptInterfaceAttribute>() != null)
                 ?? throw new MissingMethodException($"Uncaught TypeError: {interfaceName}.{method} is not a function");
-            try
-            {
-                return m.Invoke(target, args);
-            }
-            catch (TargetInvocationException e) when (e.InnerException != null)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
+            return JavaVM.Invoke(m, target, args);
         }
     }
 
