@@ -107,7 +107,7 @@ namespace Supernova.Tests
             string Fill(string cell) => (sheet.Cell(cell).Style.Fill.BackgroundColor.Color.ToArgb() & 0xFFFFFF).ToString("x6");
             Assert.Equal(new[] { green, "ffeb3b", red }, new[] { Fill("C3"), Fill("D3"), Fill("E3") });
             Assert.Equal(new[] { green, "ffeb3b", red, "ccffcc", "ccffcc" }, new[] { "A4", "B5", "H6", "A7", "E8" }.Select(Fill));
-            Assert.Equal(XLAlignmentHorizontalValues.Center, sheet.Cell("B4").Style.Alignment.Horizontal);
+            Assert.Equal(XLAlignmentHorizontalValues.Center, sheet.Cell("C4").Style.Alignment.Horizontal);
         }
 
         [Fact]
@@ -142,6 +142,13 @@ namespace Supernova.Tests
             Assert.Contains("<tr style='background:white;color:black'><td>Dee</td>", html);
             Assert.Contains("<td style='text-align:right'>-0:00:40</td>", html);
             Assert.Contains("<tr style='background:#CCFFCC;color:black'><td>Eve</td>", html);
+        }
+
+        [Fact]
+        public void ShareTable_keeps_letters_outside_ASCII()
+        {
+            Page("ShareTable", Results.Replace("Ann", "Zoë").Replace("\"role\":\"Speaker\"", "\"role\":\"Ведущий\""), "[1]", "false");
+            Assert.Contains("<td>Zoë</td><td>Ведущий</td>", File.ReadAllText(Meeting("html")));
         }
 
         [Fact]
@@ -194,7 +201,7 @@ namespace Supernova.Tests
             Device.SdkInt = (BuildVersionCodes)23;
             Page("Vibrate");
             Assert.Equal(new[] { "vibration: 150 ms (VibrationEffect, amplitude -1)", "sound started: raw/beep, volume 0.25/0.75", "vibration: 150 ms" },
-                Device.Log.Where(l => l.StartsWith("vibration") || l.StartsWith("sound")));
+                Device.Log.Where(l => l.StartsWith("vibration") || l.StartsWith("sound started")));
         }
 
         [Fact]
@@ -205,6 +212,25 @@ namespace Supernova.Tests
             Page("TurnScreenOff");
             Page("TurnScreenOff");
             Assert.Equal(new[] { "wake lock acquired: My Tag (ScreenDim)", "wake lock released: My Tag" }, Logged("wake lock"));
+        }
+
+        [Fact]
+        public void KeepScreenOn_twice_then_TurnScreenOff_holds_no_wake_lock()
+        {
+            Page("KeepScreenOn");
+            Page("KeepScreenOn");
+            Page("TurnScreenOff");
+            Assert.Equal(Logged("wake lock acquired").Length, Logged("wake lock released").Length);
+        }
+
+        [Fact]
+        public void StartClapping_twice_then_StopClapping_leaves_no_clapping()
+        {
+            Page("StartClapping");
+            Page("StartClapping");
+            Page("StopClapping");
+            Assert.Equal(new[] { "sound started: raw/clapping, volume 0.25/0.75, looping", "sound released: raw/clapping",
+                "sound started: raw/clapping, volume 0.25/0.75, looping", "sound stopped: raw/clapping" }, Logged("sound"));
         }
 
         [Fact]

@@ -37,6 +37,8 @@ namespace Android.OS
             int held;
             internal WakeLock(WakeLockFlags flags, string tag) { this.flags = flags; this.tag = tag; }
 
+            public bool IsHeld => held > 0;
+
             public void Acquire()
             {
                 held++;
@@ -80,9 +82,13 @@ namespace Android.Media
     {
         readonly string name;
         float left = 1, right = 1;
+        bool released;
         MediaPlayer(string name) { this.name = name; }
 
         public bool Looping { get; set; }
+
+        /// <summary>The device has no audio clock: a sound that does not loop completes as soon as it starts.</summary>
+        public event EventHandler? Completion;
 
         /// <summary>A player of the raw resource; null when the resource is missing, as on Android.</summary>
         public static MediaPlayer? Create(Context context, int resid)
@@ -93,10 +99,32 @@ namespace Android.Media
 
         public void SetVolume(float leftVolume, float rightVolume) { left = leftVolume; right = rightVolume; }
 
-        public void Start() =>
+        public void Start()
+        {
+            InUse();
             Device.Record(string.Format(CultureInfo.InvariantCulture, "sound started: raw/{0}, volume {1}/{2}{3}", name, left, right, Looping ? ", looping" : ""));
+            if (!Looping)
+                Completion?.Invoke(this, EventArgs.Empty);
+        }
 
-        public void Stop() => Device.Record($"sound stopped: raw/{name}");
+        public void Stop()
+        {
+            InUse();
+            Device.Record($"sound stopped: raw/{name}");
+        }
+
+        /// <summary>Ends any playing and frees the player, which no call may use after that.</summary>
+        public void Release()
+        {
+            released = true;
+            Device.Record($"sound released: raw/{name}");
+        }
+
+        void InUse()
+        {
+            if (released)
+                throw new InvalidOperationException("IllegalStateException: the player is released");
+        }
     }
 }
 

@@ -382,9 +382,9 @@ namespace Supernova.Generic
                 }
 
                 row++;
-                wb.CurrentWorksheet.SetStyle($"A{row}", valueStyle);
-                wb.CurrentWorksheet.SetStyle($"B{row}:G{row}", speakerTimeStyle);
-                wb.CurrentWorksheet.SetStyle($"H{row}", speakerName_RoleTimeStyle);
+                wb.CurrentWorksheet.SetStyle($"H{row}", valueStyle);
+                wb.CurrentWorksheet.SetStyle($"C{row}:G{row}", speakerTimeStyle);
+                wb.CurrentWorksheet.SetStyle($"A{row}:B{row}", speakerName_RoleTimeStyle);
             }
 
             // The workbook is serialized fully into memory before it is written to disk.
@@ -471,7 +471,7 @@ namespace Supernova.Generic
                                             item.min, item.opt, item.max, item.time,
                                             disqualif, minovers);
             }
-            html = $"<!DOCTYPE html><html><body><table>{html}</table></body></html>";
+            html = $"<!DOCTYPE html><html><head><meta charset='utf-8'></head><body><table>{html}</table></body></html>";
 
             Intent sendIntent = new Intent(Intent.ActionSend);
             sendIntent.SetType(MAIl_TYPE);
@@ -480,17 +480,21 @@ namespace Supernova.Generic
             {
                 Java.IO.File file = null;
                 file = CreateDirFile(isAmerican ? $"Meeting_{DateTime.Now:MM_dd_yyyy_HH_mm_ss}.html" : $"Meeting_{DateTime.Now:dd_MM_yyyy_HH_mm_ss}.html");
+                FileOutputStream outputStream = null;
                 try
                 {
-                    FileOutputStream outputStream = new FileOutputStream(file);
-                    // The HTML is encoded as ASCII, so any non-ASCII names or captions are
-                    // replaced with '?' in the shared file.
-                    outputStream.Write(Encoding.ASCII.GetBytes(html));
-                    outputStream.Close();
+                    outputStream = new FileOutputStream(file);
+                    // The HTML is encoded as UTF-8, as its meta tag declares, so names and
+                    // captions in any script are kept.
+                    outputStream.Write(Encoding.UTF8.GetBytes(html));
                 }
                 catch (Exception)
                 {
                     Toast.MakeText(context, context.GetString(Resource.String.exportFileError), ToastLength.Long).Show();
+                }
+                finally
+                {
+                    outputStream?.Close();
                 }
                 if (file.Exists())
                 {
@@ -513,7 +517,10 @@ namespace Supernova.Generic
                     context.StartActivity(Intent.CreateChooser(sendIntent, context.GetString(Resource.String.shareTableDialog)));
                 }
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                Toast.MakeText(context, context.GetString(Resource.String.exportFileError), ToastLength.Long).Show();
+            }
         }
 
         /// <summary>
@@ -524,9 +531,11 @@ namespace Supernova.Generic
         {
             try
             {
+                // This creates a new wake lock on every call, after releasing the earlier one if it
+                // is still held, so TurnScreenOff releases the only lock.
+                if (mWakeLock != null && mWakeLock.IsHeld)
+                    mWakeLock.Release();
 #pragma warning disable CS0618
-                // This creates a new wake lock on every call. Only the latest lock is kept in
-                // mWakeLock, so TurnScreenOff releases only that one.
                 mWakeLock = pm.NewWakeLock(WakeLockFlags.ScreenDim, "My Tag");
 #pragma warning restore CS0618
 
@@ -600,9 +609,10 @@ namespace Supernova.Generic
                 regBeep = DateTimeOffset.Now;
             }
 
-            // Each beep creates a new MediaPlayer that is never released.
+            // Each beep creates a new MediaPlayer, released when it completes.
             MediaPlayer mp = MediaPlayer.Create(context, Resource.Raw.beep);
             mp.SetVolume(0.25f, 0.75f);
+            mp.Completion += (sender, e) => mp.Release();
             mp.Start();
         }
 
@@ -612,8 +622,9 @@ namespace Supernova.Generic
         [Export, JavascriptInterface]
         public void StartClapping()
         {
-            // Each call replaces mpClapping without stopping the old player, so StopClapping stops
-            // only the most recent one.
+            // Each call releases the earlier player before replacing mpClapping, so StopClapping
+            // stops the only one.
+            mpClapping?.Release();
             mpClapping = MediaPlayer.Create(context, Resource.Raw.clapping);
             mpClapping.SetVolume(0.25f, 0.75f);
             mpClapping.Looping = true;
@@ -654,17 +665,21 @@ namespace Supernova.Generic
         {
             Java.IO.File file = CreateDirFile(fileName);
 
+            FileOutputStream outputStream = null;
             try
             {
-                FileOutputStream outputStream = new FileOutputStream(file, false);
+                outputStream = new FileOutputStream(file, false);
 
                 outputStream.Write(stream.ToArray());
                 outputStream.Flush();
-                outputStream.Close();
             }
             catch (Exception)
             {
                 Toast.MakeText(context, context.GetString(Resource.String.exportFileError), ToastLength.Long).Show();
+            }
+            finally
+            {
+                outputStream?.Close();
             }
 
             // Only files whose type differs from APP_TYPE are opened in a viewer chooser.
